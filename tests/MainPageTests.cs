@@ -1,0 +1,74 @@
+using System;
+using System.IO;
+using System.Reflection;
+using ProfilConducteur;
+using Windows.Devices.Sensors;
+using Windows.UI.Xaml;
+using Windows.UI.Xaml.Controls;
+using Xunit;
+
+// The tests share the one window and the one accelerometer.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class MainPageTests
+{
+    // Starts the program as its entry point does, with no input, in a new window content.
+    private static MainPage Launch()
+    {
+        Window.Current.Content = null;
+        Console.SetIn(new StringReader(""));
+        Application.Start(p => new App());
+        return (MainPage)((Frame)Window.Current.Content).Content;
+    }
+
+    private static void Click(MainPage page, string name) => ((Button)page.FindName(name)).PerformClick();
+
+    private static string Text(MainPage page, string name) => ((TextBlock)page.FindName(name)).Text;
+
+    private static bool Enabled(MainPage page, string name) => ((Button)page.FindName(name)).IsEnabled;
+
+    private static int ReadingsTaken(MainPage page) =>
+        (int)typeof(MainPage).GetField("curNormeAccel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page);
+
+    [Fact]
+    public void LaunchPutsMainPageInTheWindowsFrame()
+    {
+        Launch();
+        Assert.IsType<MainPage>(Assert.IsType<Frame>(Window.Current.Content).Content);
+    }
+
+    [Fact]
+    public void TestRunStartsRecordsAndStops()
+    {
+        MainPage page = Launch();
+        Click(page, "demarreTest");
+        Assert.Equal("test en cours", Text(page, "runningLabel"));
+        Assert.False(Enabled(page, "demarreTest"));
+        Assert.True(Enabled(page, "arreteTest"));
+        Assert.True(((ProgressRing)page.FindName("progressRing")).IsActive);
+
+        Accelerometer.GetDefault().Report(0, 0.6, 0.8);
+        Assert.Equal(1, ReadingsTaken(page));
+
+        Click(page, "arreteTest");
+        Assert.Equal("pas de test en cours", Text(page, "runningLabel"));
+        Assert.Equal("Nombre de mesures prises:1", Text(page, "nbMesures"));
+        Assert.Equal("Pas assez de résultats encore", Text(page, "Results"));
+        Assert.False(((ProgressRing)page.FindName("progressRing")).IsActive);
+    }
+
+    [Fact]
+    public void ReadingsWhileHiddenAreNotTaken()
+    {
+        MainPage page = Launch();
+        Click(page, "demarreTest");
+        Window.Current.SetVisible(false);
+        Accelerometer.GetDefault().Report(0, 0, 3);
+        Assert.Equal(0, ReadingsTaken(page));
+
+        Window.Current.SetVisible(true);
+        Accelerometer.GetDefault().Report(0, 0, 1);
+        Assert.Equal(1, ReadingsTaken(page));
+        Click(page, "arreteTest");
+    }
+}
