@@ -116,13 +116,14 @@ namespace ProfilConducteur
                 // Restore the default report interval to release resources while the sensor is not in use
                 _accelerometer.ReportInterval = 0;
 
-                // Quartiles computing
-                Array.Sort(accel);
+                // Quartiles computing, over the readings of the run just ended (a run with none gives zeros)
+                double[] run = accel.Take(curNormeAccel).DefaultIfEmpty().ToArray();
+                Array.Sort(run);
                 // Quartiles expects ascending input, which is why the sort comes first.
-                double[] quart = math.Quartiles(accel);
+                double[] quart = math.Quartiles(run);
                 // Each row holds Q1, median, Q3 and the peak, in that order. These are the four
                 // features clustered.
-                results[curCond] = new double[]{ quart[0], quart[1], quart[2], accel.Max() };
+                results[curCond] = new double[]{ quart[0], quart[1], quart[2], run.Max() };
 
                 // Clustering starts only from the sixth completed run (curCond 5), when at least
                 // six rows are filled.

@@ -7,6 +7,7 @@ namespace ProfilConducteur
     {
         private global::Windows.UI.Xaml.Controls.Button demarreTest;
         private global::Windows.UI.Xaml.Controls.Button arreteTest;
+        private global::Windows.UI.Xaml.Controls.Button button;
         private global::Windows.UI.Xaml.Controls.TextBlock InputTextBlock;
         private global::Windows.UI.Xaml.Controls.TextBlock Results;
         private global::Windows.UI.Xaml.Controls.ProgressRing progressRing;

@@ -1,5 +1,7 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using ProfilConducteur;
 using Windows.Devices.Sensors;
@@ -29,6 +31,14 @@ public class MainPageTests
 
     private static int ReadingsTaken(MainPage page) =>
         (int)typeof(MainPage).GetField("curNormeAccel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page);
+
+    private static void Run(MainPage page, params double[] magnitudes)
+    {
+        Click(page, "demarreTest");
+        foreach (double g in magnitudes)
+            Accelerometer.GetDefault().Report(0, 0, g);
+        Click(page, "arreteTest");
+    }
 
     [Fact]
     public void LaunchPutsMainPageInTheWindowsFrame()
@@ -70,5 +80,26 @@ public class MainPageTests
         Accelerometer.GetDefault().Report(0, 0, 1);
         Assert.Equal(1, ReadingsTaken(page));
         Click(page, "arreteTest");
+    }
+
+    [Fact]
+    public void LatestRunIsProfiledByItsOwnReadingsAndClustersAreListed()
+    {
+        MainPage page = Launch();
+        foreach (double g in new[] { 1.0, 1.01, 1.2, 1.6, 2.8, 2.81 })
+            Run(page, g, g + 0.01);
+        Assert.Equal("Conducteur dangereux", Text(page, "Results"));
+
+        // A calm run after rough ones is calm.
+        Run(page, 1.0, 1.01);
+        Assert.Equal("Conducteur prudent + ecoconduite", Text(page, "Results"));
+
+        var log = new StringWriter();
+        var listener = new TextWriterTraceListener(log);
+        Trace.Listeners.Add(listener);
+        Click(page, "button");
+        Trace.Listeners.Remove(listener);
+        string[] clusters = log.ToString().Split("---------cluster : ").Skip(1).ToArray();
+        Assert.Equal(new[] { 3, 1, 1, 2 }, clusters.Select(c => c.Split("---------data : ").Length - 1));
     }
 }
