@@ -41,7 +41,7 @@ namespace ProfilConducteur
         {
             // The stop button is enabled only while a test is running, so it doubles as the
             // running flag.
-            if (arreteTest.IsEnabled)
+            if (arreteTest.IsEnabled && _accelerometer != null)
             {
                 Window.Current.VisibilityChanged -= VisibilityChanged;
                 _accelerometer.ReadingChanged -= ReadingChanged;
@@ -78,6 +78,8 @@ namespace ProfilConducteur
             await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
             {
                 AccelerometerReading reading = e.Reading;
+                if (curNormeAccel == accel.Length)
+                    Array.Resize(ref accel, accel.Length * 2);
 
                 accel[curNormeAccel] = Math.Sqrt(reading.AccelerationX * reading.AccelerationX
                     + reading.AccelerationY * reading.AccelerationY + reading.AccelerationZ * reading.AccelerationZ);
@@ -110,11 +112,14 @@ namespace ProfilConducteur
             if (runningTest == true)
             {
                 runningTest = false;
-                Window.Current.VisibilityChanged -= VisibilityChanged;
-                _accelerometer.ReadingChanged -= ReadingChanged;
+                if (_accelerometer != null)
+                {
+                    Window.Current.VisibilityChanged -= VisibilityChanged;
+                    _accelerometer.ReadingChanged -= ReadingChanged;
 
-                // Restore the default report interval to release resources while the sensor is not in use
-                _accelerometer.ReportInterval = 0;
+                    // Restore the default report interval to release resources while the sensor is not in use
+                    _accelerometer.ReportInterval = 0;
+                }
 
                 // Quartiles computing, over the readings of the run just ended (a run with none gives zeros)
                 double[] run = accel.Take(curNormeAccel).DefaultIfEmpty().ToArray();

@@ -65,6 +65,18 @@ public class MainPageTests
         Assert.Equal("Nombre de mesures prises:1", Text(page, "nbMesures"));
         Assert.Equal("Pas assez de résultats encore", Text(page, "Results"));
         Assert.False(((ProgressRing)page.FindName("progressRing")).IsActive);
+
+        // A run longer than the buffer keeps all its readings.
+        Click(page, "demarreTest");
+        for (int i = 0; i <= 100000; i++)
+            Accelerometer.GetDefault().Report(0, 0, 1);
+        Assert.Equal(100001, ReadingsTaken(page));
+        Click(page, "arreteTest");
+
+        // A device without an accelerometer still starts and stops a run.
+        typeof(MainPage).GetField("_accelerometer", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, null);
+        Run(page);
+        Assert.Equal("Nombre de mesures prises:3", Text(page, "nbMesures"));
     }
 
     [Fact]
