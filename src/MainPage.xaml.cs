@@ -33,7 +33,7 @@ namespace ProfilConducteur
                 // This value will be used later to activate the sensor.
                 uint minReportInterval = _accelerometer.MinimumReportInterval;
                 // Uses the sensor's minimum interval, but never less than 16 ms between readings.
-                _desiredReportInterval = minReportInterval > 16 ? minReportInterval : (uint)16;
+                _desiredReportInterval = minReportInterval > 16 ? minReportInterval : 16;
             }
         }
 
@@ -271,9 +271,7 @@ namespace ProfilConducteur
                 }
             }
 
-            double[] res = new double[]{ Q1, median, Q3 };
-
-            return res;
+            return new double[]{ Q1, median, Q3 };
         }
     }
 }
