@@ -30,20 +30,17 @@ namespace ProfilConducteur
 
             Frame rootFrame = Window.Current.Content as Frame;
 
+            // Ne pas répéter l'initialisation de l'application lorsque la fenêtre comporte déjà du contenu,
+            // s'assurer juste à ce que la fenêtre est active
             if (rootFrame == null)
             {
-                // Ne pas répéter l'initialisation de l'application lorsque la fenêtre comporte déjà du contenu,
-                // s'assurer juste à ce que la fenêtre est active
-                if (rootFrame == null)
-                {
-                    // Créer un Frame utilisable comme contexte de navigation et naviguer jusqu'à la première page
-                    rootFrame = new Frame();
-                    rootFrame.CacheSize = 1;
-                    rootFrame.Language = Windows.Globalization.ApplicationLanguages.Languages[0];
+                // Créer un Frame utilisable comme contexte de navigation et naviguer jusqu'à la première page
+                rootFrame = new Frame();
+                rootFrame.CacheSize = 1;
+                rootFrame.Language = Windows.Globalization.ApplicationLanguages.Languages[0];
 
-                    // Plaçons le frame dans la fenêtre active
-                    Window.Current.Content = rootFrame;
-                }
+                // Plaçons le frame dans la fenêtre active
+                Window.Current.Content = rootFrame;
             }
             if (rootFrame.Content == null)
             {
